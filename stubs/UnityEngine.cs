@@ -28,6 +28,8 @@ namespace UnityEngine
 			return clone;
 		}
 
+		public static Object FindObjectOfType(Type type) => Engine.objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components).FirstOrDefault(type.IsInstanceOfType);
+
 		public static void Destroy(Object obj)
 		{
 			if (obj is GameObject go)
@@ -159,15 +161,18 @@ namespace UnityEngine
 
 		public Vector3 forward => rotation * Vector3.forward;
 
-		public void SetParent(Transform newParent)
+		public void SetParent(Transform newParent, bool worldPositionStays = true)
 		{
 			var pos = position;
 			var rot = rotation;
 			parent?.children.Remove(this);
 			parent = newParent;
 			newParent?.children.Add(this);
-			position = pos;
-			rotation = rot;
+			if (worldPositionStays)
+			{
+				position = pos;
+				rotation = rot;
+			}
 		}
 
 		public Transform GetChild(int index) => children[index];
@@ -259,7 +264,7 @@ namespace UnityEngine
 		static float Degrees(double radians)
 		{
 			float d = (float)(radians * 180 / Math.PI) % 360;
-			return d < 0 ? d + 360 : d;
+			return d < 0 ? d + 360 : d + 0f; // + 0 turns -0 into 0
 		}
 
 		public static Quaternion operator *(Quaternion a, Quaternion b) => new Quaternion(
