@@ -8,11 +8,15 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Object = UnityEngine.Object;
+using Random = UnityEngine.Random;
 
 public static class Host
 {
-	public static void Main()
+	// An optional seed makes the quests drawn and the game's other chances repeatable.
+	public static void Main(string[] args)
 	{
+		if (args.Length > 0)
+			Random.InitState(int.Parse(args[0]));
 		Open(0);
 		Console.WriteLine("Menu opened. Commands: wait S, click Type.Method [N], touch TAG, leave TAG, hit NAME [OTHER], break, drive KMH GEAR, show");
 		string line;

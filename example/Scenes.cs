@@ -156,7 +156,7 @@ public static class Scenes
 
 		var cannon = Make("Cannon").AddComponent<CannonController>();
 		cannon.gameObject.AddComponent<AudioSource>();
-		cannon.transform.position = new Vector3(0, 1, 40);
+		cannon.transform.position = new Vector3(10, 5, 40);
 		cannon.transform.eulerAngles = new Vector3(0, 180, 0);
 		cannon.YRotator = Make("YRotator", cannon.gameObject).transform;
 		cannon.XRotator = Make("XRotator", cannon.YRotator.gameObject).transform;

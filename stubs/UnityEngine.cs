@@ -263,7 +263,7 @@ namespace UnityEngine
 
 		static float Degrees(double radians)
 		{
-			float d = (float)(radians * 180 / Math.PI) % 360;
+			float d = (float)Math.Round(radians * 180 / Math.PI, 4) % 360;
 			return d < 0 ? d + 360 : d + 0f; // + 0 turns -0 into 0
 		}
 
