@@ -33,6 +33,8 @@ public class LevelTests : Play
 		Assert.Equal("2", Text("CurrText"));
 		Do("wait 0.2");
 		Assert.False(Shown("QuestLayer"));
+		Do("wait 0.4", "touch Mine", "wait 4.4");
+		Assert.True(Shown("QuestLayer"));
 	}
 
 	[Fact]
@@ -218,7 +220,7 @@ public class LevelTests : Play
 	[InlineData(3, 1, 7, "", 0)]
 	[InlineData(2, 1, 16, "", 1)]
 	[InlineData(2, 2, 16, "", 0)]
-	[InlineData(6, 4, 25, "", 1)]
+	[InlineData(6, 4, 26, "", 1)]
 	[InlineData(2, 0, 48, "", 0)]
 	[InlineData(2, 0, 50, "touch Mine", 1)]
 	[InlineData(2, 0, 50, "", 0)]
