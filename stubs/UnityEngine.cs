@@ -100,7 +100,6 @@ namespace UnityEngine
 	{
 		public GameObject gameObject;
 		public Transform transform => gameObject.transform;
-		public string tag => gameObject.tag;
 		public bool CompareTag(string tag) => gameObject.tag == tag;
 		public T GetComponent<T>() where T : Component => gameObject.GetComponent<T>();
 		public T GetComponentInParent<T>() where T : Component => gameObject.GetComponentInParent<T>();
