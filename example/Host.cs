@@ -44,12 +44,13 @@ public static class Host
 				Engine.Run(float.Parse(w[1], CultureInfo.InvariantCulture));
 				return "waited " + w[1] + " s";
 			case "click":
-				var type = typeof(MenuController).Assembly.GetType(w[1].Split('.')[0]);
+				var call = w[1].Split('.');
+				var type = typeof(MenuController).Assembly.GetType(call[0]);
 				var target = type == null ? null : Object.FindObjectOfType(type);
 				if (target == null)
 					return "no " + w[1] + " in this scene";
 				var args = w.Length > 2 ? new object[] { int.Parse(w[2]) } : null;
-				type.GetMethod(w[1].Split('.')[1]).Invoke(target, BindingFlags.DoNotWrapExceptions, null, args, null);
+				type.GetMethod(call[1]).Invoke(target, BindingFlags.DoNotWrapExceptions, null, args, null);
 				return "clicked " + string.Join(" ", w.Skip(1));
 			case "touch":
 			case "leave":
