@@ -151,7 +151,7 @@ public static class Scenes
 			spear.AddComponent<Collider>();
 		}
 		var trailer = Make("Trailer").AddComponent<TrailerMove>();
-		trailer.speed = 0.01f;
+		trailer.speed = 2;
 		trailer.transform.position = new Vector3(-5, 0, 10);
 
 		var cannon = Make("Cannon").AddComponent<CannonController>();

@@ -152,13 +152,14 @@ public class QuestDatabase : MonoBehaviour
                 }
             }
         }
-        // Ids 36 to 38 track completed quests, so each is advanced by t and paid out in the same
-        // way if that reaches its target.
+        // Ids 36 to 38 track completed quests, so each slot's saved count is advanced by t (two
+        // slots can share one catalogue entry) and paid out in the same way if that reaches its
+        // target.
         for (int i = 0; i < currQuests.Count; i++)
         {
             if (currQuests[i].QuestId == 36 || currQuests[i].QuestId == 37 || currQuests[i].QuestId == 38)
             {
-                currQuests[i].currCount += t;
+                currQuests[i].currCount = PlayerPrefs.GetInt("QuestCount" + i) + t;
                 PlayerPrefs.SetInt("QuestCount" + i, currQuests[i].currCount);
                 if (currQuests[i].currCount >= currQuests[i].finishCount)
                 {

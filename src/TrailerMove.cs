@@ -8,8 +8,7 @@ public class TrailerMove : MonoBehaviour {
 
     void Update()
     {
-        // Translate uses local space, so the step along local z scales with the current world z
-        // times speed, every frame.
-        transform.Translate(new Vector3(0f,0f, transform.position.z) *speed);
+        // Translate uses local space: moves along local z at speed units a second.
+        transform.Translate(new Vector3(0f,0f, speed * Time.deltaTime));
     }
 }

@@ -17,6 +17,7 @@ public class YardDestroyer : MonoBehaviour {
     
 	void Start () {
         man = GameObject.FindGameObjectWithTag("Player").GetComponent<ManControlle>();
+        first = Vector3.Distance(transform.position, man.transform.position);
         StartCoroutine(Desrt());
     }
 
@@ -24,7 +25,7 @@ public class YardDestroyer : MonoBehaviour {
     {
         if (!ss && !pook)
         {
-            // Between samples first holds the latest distance; every 0.05 s second is compared
+            // first holds the latest distance, from the spawn on; every 0.05 s second is compared
             // against it to tell whether the object is approaching or receding.
             sec -= Time.deltaTime;
             if (sec <= 0)
@@ -44,6 +45,7 @@ public class YardDestroyer : MonoBehaviour {
                         ss = true;
                     }
                 }
+                first = second;
                 sec = 0.05f;
             }
             else

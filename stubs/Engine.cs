@@ -27,10 +27,10 @@ namespace UnityEngine
 			return original;
 		}
 
-		// Runs the given seconds of frames, fifty a second.
+		// Runs the given seconds of frames, Application.targetFrameRate a second.
 		public static void Run(float seconds)
 		{
-			for (int n = (int)Math.Round(seconds * 50); n > 0; n--)
+			for (int n = (int)Math.Round(seconds * Application.targetFrameRate); n > 0; n--)
 				Frame();
 		}
 

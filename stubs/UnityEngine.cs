@@ -159,6 +159,7 @@ namespace UnityEngine
 		}
 
 		public Vector3 forward => rotation * Vector3.forward;
+		public Vector3 up => rotation * Vector3.up;
 
 		public void SetParent(Transform newParent, bool worldPositionStays = true)
 		{
@@ -285,13 +286,16 @@ namespace UnityEngine
 	public static class Mathf
 	{
 		public const float Infinity = float.PositiveInfinity;
+		public const float Rad2Deg = (float)(180 / Math.PI);
+
+		public static float Atan2(float y, float x) => (float)Math.Atan2(y, x);
 	}
 
-	// Fifty frames a second; timeScale scales the frame's time.
+	// Application.targetFrameRate frames a second; timeScale scales the frame's time.
 	public static class Time
 	{
 		public static float timeScale = 1;
-		public static float deltaTime => 0.02f * timeScale;
+		public static float deltaTime => timeScale / Application.targetFrameRate;
 	}
 
 	public class WaitForSeconds
@@ -433,6 +437,7 @@ namespace UnityEngine
 	public static class Application
 	{
 		public static bool quitting;
+		public static int targetFrameRate = 50;
 
 		public static void OpenURL(string url)
 		{

@@ -131,9 +131,13 @@ public class LevelTests : Play
 		Assert.Equal(2, Balls());
 	}
 
-	[Fact]
-	public void ACannonballThatFliesPastCountsAnAvoidAndGoesAfterFiveSeconds()
+	// At twenty frames a second each frame is a new sample of the distance.
+	[Theory]
+	[InlineData(50)]
+	[InlineData(20)]
+	public void ACannonballThatFliesPastCountsAnAvoidAndGoesAfterFiveSeconds(int frameRate)
 	{
+		Application.targetFrameRate = frameRate;
 		Level(1, 33, 44);
 		Do("wait 2");
 		var ball = Host.Find("Cannonball(Clone)");
@@ -144,9 +148,12 @@ public class LevelTests : Play
 		Assert.True(ball == null);
 	}
 
-	[Fact]
-	public void ACannonballThatHitsTheBodyIsNoAvoid()
+	[Theory]
+	[InlineData(50)]
+	[InlineData(20)]
+	public void ACannonballThatHitsTheBodyIsNoAvoid(int frameRate)
 	{
+		Application.targetFrameRate = frameRate;
 		Level(1, 33);
 		Do("wait 2.5", "hit Cannonball(Clone)", "wait 2.1");
 		Assert.Equal(0, Pref("QuestCount0"));
@@ -206,13 +213,14 @@ public class LevelTests : Play
 		Level(1);
 		float trailer = Part("Trailer").position.z;
 		float bob = Part("BobRotator").eulerAngles.y;
-		Do("drive 50 1", "wait 1");
-		Assert.Equal(500 % 360, Part("Wheel").eulerAngles.z, 0.1);
+		Do("drive 50 1", "wait 2");
+		Assert.Equal(1000 % 360, Part("Wheel").eulerAngles.z, 0.1);
 		Assert.Equal(0, Part("Pedal").eulerAngles.z, 0.1);
-		Assert.Equal(50, Part("FrontWheel").eulerAngles.x, 0.1);
-		Assert.Equal(50, Part("ChairWheel").localRotation.eulerAngles.x, 1.1);
-		Assert.Equal(bob + 20, Part("BobRotator").eulerAngles.y, 0.1);
-		Assert.Equal(trailer * System.Math.Pow(1.01, 50), Part("Trailer").position.z, 0.1);
+		// The front wheel has turned 100 degrees, past 90, and the chair's wheel with it.
+		Assert.Equal(-0.17, Part("FrontWheel").forward.z, 0.01);
+		Assert.Equal(-0.17, Part("ChairWheel").forward.z, 0.02);
+		Assert.Equal(bob + 40, Part("BobRotator").eulerAngles.y, 0.1);
+		Assert.Equal(trailer + 4, Part("Trailer").position.z, 0.01);
 	}
 
 	[Theory]

@@ -237,6 +237,22 @@ public class MenuTests : Play
 	}
 
 	[Fact]
+	public void TwoSlotsWithTheSameCompleteQuestsEachAdvanceTheirOwnCount()
+	{
+		Set("QuestNumber", 3);
+		Set("Quest0", 36);
+		Set("QuestCount0", 1);
+		Set("Quest1", 36);
+		Set("QuestCount1", 3);
+		Set("Quest2", 27);
+		Set("QuestCount2", 5);
+		Host.Open(0);
+		Assert.Equal("2", Text("Quest0Count"));
+		Assert.Equal("4", Text("Quest1Count"));
+		Assert.Equal(30, Pref("Coins"));
+	}
+
+	[Fact]
 	public void AWatchedAdSwapsTheQuestOfItsSlot()
 	{
 		Host.Open(0);

@@ -18,6 +18,7 @@ public abstract class Play
 		Time.timeScale = 1;
 		Advertisement.result = ShowResult.Finished;
 		Application.quitting = false;
+		Application.targetFrameRate = 50;
 	}
 
 	protected static void Do(params string[] commands)
