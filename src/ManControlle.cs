@@ -2,11 +2,11 @@ using UnityEngine;
 
 public class ManControlle : MonoBehaviour 
 {
-	private PlayerController ptroller;
+	private PlayerController playerController;
 
 	void Start () 
 	{
-		ptroller = GameObject.FindGameObjectWithTag("MainCamera").GetComponent<PlayerController>();
+		playerController = GameObject.FindGameObjectWithTag("MainCamera").GetComponent<PlayerController>();
 	}
 
 	private void OnTriggerExit(Collider other)
@@ -36,6 +36,6 @@ public class ManControlle : MonoBehaviour
 
 	public void Avoid()
 	{
-		ptroller.ChekForAvoidCannon ();
+		playerController.ChekForAvoidCannon ();
 	}
 }

@@ -6,9 +6,9 @@ public class RopeController : MonoBehaviour {
     /// The joint sits on the parent of the Player object, which is why it is looked up with
     /// GetComponentInParent.
     /// </summary>
-    FixedJoint player;
+    FixedJoint joint;
 	void Start () {
-        player = GameObject.FindGameObjectWithTag("Player").GetComponentInParent<FixedJoint>();
+        joint = GameObject.FindGameObjectWithTag("Player").GetComponentInParent<FixedJoint>();
     }
 
     void OnCollisionEnter(Collision other)
@@ -17,16 +17,16 @@ public class RopeController : MonoBehaviour {
         // to this rope with an infinite break force so it never snaps.
         if (other.collider.CompareTag("PlayerBody"))
         {
-            if (player != null)
+            if (joint != null)
             {
-                player.connectedBody = GetComponent<Rigidbody>();
-                player.breakForce = Mathf.Infinity;
+                joint.connectedBody = GetComponent<Rigidbody>();
+                joint.breakForce = Mathf.Infinity;
             }
             else
             {
-                player = GameObject.FindGameObjectWithTag("Player").transform.parent.gameObject.AddComponent<FixedJoint>();
-                player.connectedBody = GetComponent<Rigidbody>();
-                player.breakForce = Mathf.Infinity;
+                joint = GameObject.FindGameObjectWithTag("Player").transform.parent.gameObject.AddComponent<FixedJoint>();
+                joint.connectedBody = GetComponent<Rigidbody>();
+                joint.breakForce = Mathf.Infinity;
             }
             if (GetComponentInParent<BobRotator>())
             {
