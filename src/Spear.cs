@@ -31,10 +31,10 @@ public class Spear : MonoBehaviour {
             Destroy(GetComponent<Rigidbody>());
             // Only spears lodged in scenery are cleared after 10 seconds; spears stuck in the
             // player stay.
-            StartCoroutine(Destroyka());
+            StartCoroutine(DestroyLater());
         }
     }
-    IEnumerator Destroyka()
+    IEnumerator DestroyLater()
     {
         yield return new WaitForSeconds(10f);
         Destroy(gameObject);

@@ -11,19 +11,19 @@ public class YardDestroyer : MonoBehaviour {
     ManControlle man;
     float first;
     float second;
-    bool ss;
-    bool pook;
+    bool checkDone;
+    bool hitPlayer;
     float sec = 0.05f;
     
 	void Start () {
         man = GameObject.FindGameObjectWithTag("Player").GetComponent<ManControlle>();
         first = Vector3.Distance(transform.position, man.transform.position);
-        StartCoroutine(Desrt());
+        StartCoroutine(DestroyLater());
     }
 
     void Update()
     {
-        if (!ss && !pook)
+        if (!checkDone && !hitPlayer)
         {
             // first holds the latest distance, from the spawn on; every 0.05 s second is compared
             // against it to tell whether the object is approaching or receding.
@@ -38,11 +38,11 @@ public class YardDestroyer : MonoBehaviour {
                     if (first <= 7)
                     {
                         man.Avoid();
-                        ss = true;
+                        checkDone = true;
                     }
                     else
                     {
-                        ss = true;
+                        checkDone = true;
                     }
                 }
                 first = second;
@@ -59,10 +59,10 @@ public class YardDestroyer : MonoBehaviour {
         if (other.collider.CompareTag("PlayerBody"))
         {
             // A hit on the player stops the check, so no avoid is credited.
-            pook = true;
+            hitPlayer = true;
         }
     }
-    IEnumerator Desrt()
+    IEnumerator DestroyLater()
     {
         yield return new WaitForSeconds(5f);
         Destroy(gameObject);
