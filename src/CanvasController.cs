@@ -162,10 +162,10 @@ public class CanvasController : MonoBehaviour
 		{
 			WinText.text= "You lose!";
 		}
-		StartCoroutine(ender());
+		StartCoroutine(ShowEndLayer());
 	}
 
-	IEnumerator ender()
+	IEnumerator ShowEndLayer()
 	{
 		yield return new WaitForSeconds(2);
 		endLayer.SetActive (true);

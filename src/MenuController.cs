@@ -40,9 +40,9 @@ public class MenuController : MonoBehaviour
 	private Animator anim;
 	private int currLevel;
 
-	bool explos;
-	bool expl;
-	int lid;
+	bool explosionShown;
+	bool explosionStarted;
+	int buyLevelId;
 	public string IOSpath = "https://itunes.apple.com/us/app/idYOUR_APP_ID";
 	public string GooglePath = "https://play.google.com/store/apps/details?id=YOUR_APP_ID";
 
@@ -92,14 +92,14 @@ public class MenuController : MonoBehaviour
 			else
 			{
 				StartCoroutine (Explosion ());
-				expl = true;
+				explosionStarted = true;
 			}
 
 		} 
 		else 
 		{
 			StartCoroutine (Explosion ());
-			expl = true;
+			explosionStarted = true;
 		}
 
 		// Reset so the next load not preceded by OnMenu shows the quest layer again.
@@ -128,7 +128,7 @@ public class MenuController : MonoBehaviour
 		coinsLayer.SetActive(true);
 		RateLayer.SetActive(false);
 		StartCoroutine (Explosion ());
-		expl = true;
+		explosionStarted = true;
 		// Both closing and rating set Rate, so the prompt is not shown again after either.
 		PlayerPrefs.SetInt ("Rate", 1);
 	}
@@ -140,7 +140,7 @@ public class MenuController : MonoBehaviour
 		coinsLayer.SetActive(true);
 		RateLayer.SetActive(false);
 		StartCoroutine (Explosion ());
-		expl = true;
+		explosionStarted = true;
 		PlayerPrefs.SetInt ("Rate", 1);
 	}
 
@@ -155,11 +155,11 @@ public class MenuController : MonoBehaviour
 		audios.Play ();
 		QuestLayer.SetActive(false);
 		MainLayer.SetActive(true);
-		// expl keeps the explosion coroutine from starting twice.
-		if (!expl) 
+		// explosionStarted keeps the explosion coroutine from starting twice.
+		if (!explosionStarted) 
 		{
 			StartCoroutine (Explosion ());
-			expl = true;
+			explosionStarted = true;
 		}
 	}
 
@@ -218,7 +218,7 @@ public class MenuController : MonoBehaviour
 				// Uses the cached coins, refreshed only by UpdateCoins.
 				if (coins >= 250) {	
 					buyTextLevel.text = "open this level\nfor 250 coins?";
-					lid = id;
+					buyLevelId = id;
 					BuyBtnsLevel.SetActive(true);
 					BuyLayerLevel.SetActive(true);
 					// openBuy true means confirm buttons are shown. CancelLevel then leaves the
@@ -235,16 +235,16 @@ public class MenuController : MonoBehaviour
 
 	public void BuyLevel()
 	{
-		// Reads Coins from prefs, not the cached value. lid comes from OnChangeLevel and is at
-		// least 5, so lid - 5 indexes buyLevelIcon.
+		// Reads Coins from prefs, not the cached value. buyLevelId comes from OnChangeLevel and is
+		// at least 5, so buyLevelId - 5 indexes buyLevelIcon.
 		PlayerPrefs.SetInt ("Coins", PlayerPrefs.GetInt ("Coins") - 250);
-		PlayerPrefs.SetInt ("L" + lid, 1);
+		PlayerPrefs.SetInt ("L" + buyLevelId, 1);
 		UpdateCoins ();
 		ChageLevel ();
-		currLevel = lid;
+		currLevel = buyLevelId;
 
 
-		buyLevelIcon [lid - 5].SetActive(false);
+		buyLevelIcon [buyLevelId - 5].SetActive(false);
 		CancelBuyLevel ();
 	}
 
@@ -330,8 +330,9 @@ public class MenuController : MonoBehaviour
 		}
 		else
 		{
-			// cha records the pending purchase, because BuyNorman serves both characters 3 and 4.
-			cha = 3;
+			// buyCharacter records the pending purchase, because BuyNorman serves both characters 3
+			// and 4.
+			buyCharacter = 3;
 			if (coins >= 500) {	
 				buyText.text = "buy this character\nfor 500 coins?";
 				BuyBtns.SetActive(true);
@@ -359,7 +360,7 @@ public class MenuController : MonoBehaviour
 		}
 		else
 		{
-			cha = 4;
+			buyCharacter = 4;
 			if (coins >= 500) {	
 				buyText.text = "buy this character\nfor 500 coins?";
 				BuyBtns.SetActive(true);
@@ -373,14 +374,14 @@ public class MenuController : MonoBehaviour
 		}
 	}
 
-	int cha;
+	int buyCharacter;
 	public void BuyNorman()
 	{
-		PlayerPrefs.SetInt ("Char_"+cha, 1);
+		PlayerPrefs.SetInt ("Char_"+buyCharacter, 1);
 		PlayerPrefs.SetInt ("Coins", PlayerPrefs.GetInt ("Coins") - 500);
 
-		// cha 3 maps to buyIcon[0] and cha 4 to buyIcon[1].
-		buyIcon [cha-3].SetActive (false);
+		// buyCharacter 3 maps to buyIcon[0] and buyCharacter 4 to buyIcon[1].
+		buyIcon [buyCharacter-3].SetActive (false);
 		UpdateCoins ();
 		CancelBuyNorman ();
 	}
@@ -434,7 +435,7 @@ public class MenuController : MonoBehaviour
 		// The explosion appears after a random 1 to 3 s.
 		yield return new WaitForSeconds (Random.Range(1f,3f));
 		explosion.SetActive (true);
-		explos = true;
+		explosionShown = true;
 	}
 
 	bool openBuy;
