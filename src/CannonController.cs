@@ -25,7 +25,7 @@ public class CannonController : MonoBehaviour
 	void Start()
 	{
 		speedmetr = GameObject.FindGameObjectWithTag("RCC").GetComponent<RCCDashboardInputs>();
-		target = GameObject.FindGameObjectWithTag("Player").GetComponent<Transform>();
+		target = GameObject.FindGameObjectWithTag("Player").transform;
 		audio = GetComponent<AudioSource>();
 		StartCoroutine (Attack ());
 	}

@@ -8,7 +8,7 @@ public class ChairWheelRotator : MonoBehaviour
 
 	void Start () 
 	{
-		Wheel = transform.GetChild (0).GetComponent<Transform> ();
+		Wheel = transform.GetChild (0);
 	}
 
 	void Update () 
@@ -16,8 +16,6 @@ public class ChairWheelRotator : MonoBehaviour
 		// Copies only the front wheel's world X angle into the child's local rotation, with Y and
 		// Z forced to zero. The angle is read from the wheel's axes, as eulerAngles.x folds back
 		// within 90 degrees.
-		Quaternion _rot1 = Quaternion.Euler (new Vector3(Mathf.Atan2 (-frontWheel.forward.y, frontWheel.up.y) * Mathf.Rad2Deg,0,0));
-
-		Wheel.localRotation = _rot1;
+		Wheel.localRotation = Quaternion.Euler (new Vector3(Mathf.Atan2 (-frontWheel.forward.y, frontWheel.up.y) * Mathf.Rad2Deg,0,0));
 	}
 }
