@@ -47,8 +47,6 @@ public class QuestDatabase : MonoBehaviour
         Quests.Add(new Quest(string.Empty, 19, "Complete 5 levels playing for character " + characterNames[1], 5, 0, 50));
         Quests.Add(new Quest(string.Empty, 20, "Complete 5 levels playing for character " + characterNames[2], 5, 0, 50));
         Quests.Add(new Quest(string.Empty, 21, "Complete 7 levels playing for character " + characterNames[0], 7, 0, 30));
-        // Ids 44 to 46 repeat the cannonball texts of 33 to 35, so the same description can appear
-        // under two ids.
         Quests.Add(new Quest(string.Empty, 22, "Complete 7 levels playing for character " + characterNames[1], 7, 0, 30));
         Quests.Add(new Quest(string.Empty, 23, "Complete 7 levels playing for character " + characterNames[2], 7, 0, 30));
         Quests.Add(new Quest(string.Empty, 24, "Complete 5 levels.", 5, 0, 50));
@@ -71,6 +69,8 @@ public class QuestDatabase : MonoBehaviour
         Quests.Add(new Quest(string.Empty, 41, "Complete the level " + levelNames[2] + " for each character.", 3, 0, 70));
         Quests.Add(new Quest(string.Empty, 42, "Complete the level " + levelNames[3] + " for each character.", 3, 0, 70));
         Quests.Add(new Quest(string.Empty, 43, "Complete the level " + levelNames[4] + " for each character.", 3, 0, 70));
+        // Ids 44 to 46 repeat the cannonball texts of 33 to 35, so the same description can appear
+        // under two ids.
         Quests.Add(new Quest(string.Empty, 44, "Avoid cannon balls 5 times.", 5, 0, 30));
         Quests.Add(new Quest(string.Empty, 45, "Avoid cannon balls 7 times.", 7, 0, 50));
         Quests.Add(new Quest(string.Empty, 46, "Avoid cannon balls 10 times.", 10, 0, 70));
